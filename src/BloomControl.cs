@@ -46,12 +46,12 @@ public class BloomControl : MonoBehaviour
                 count += Time.deltaTime;
 
                 // Intensity rises at max_intensity / fade_intarval per second, e.g. max 2 and
-                // interval 4 give 0.5 per second, so count 1 yields 1.0.
+                // interval 4 give 0.5 per second, so count 1 yields 0.5.
                 bloom.bloomIntensity = count * ( max_intensity / fade_intarval );
 
-                // The turn point compares the elapsed count with max_intensity rather than
-                // fade_intarval, so the ramp length in seconds equals max_intensity.
-                if( count >= max_intensity - 0.01f )
+                // The turn point compares the elapsed count with fade_intarval, so the intensity
+                // peaks at max_intensity.
+                if( count >= fade_intarval - 0.01f )
                 {
                     pingpong = true;
 

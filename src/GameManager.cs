@@ -797,8 +797,8 @@ public class GameManager : GameEngine
 	/* キャストの動き */
 	protected IEnumerator RandomPaulMove()
 	{
-		// sc03_paul needs at least 18 entries. Pairs i and i+8 (0 to 15) start together after a
-		// random delay of 0 to 0.5 s each, then 17; 16 is never played.
+		// sc03_paul needs at least 17 entries. Pairs i and i+8 (0 to 15) start together after a
+		// random delay of 0 to 0.5 s each, then 16.
 		for (int i = 0; i < 8; i++)
 		{
 			float random = Random.Range(0f, 0.5f);
@@ -807,7 +807,7 @@ public class GameManager : GameEngine
 			up_screen.sc03_paul[i + 8].GetComponent<TweenPosition>().PlayForward();
 		}
 		yield return new WaitForSeconds(0.3f);
-		up_screen.sc03_paul[17].GetComponent<TweenPosition>().PlayForward();
+		up_screen.sc03_paul[16].GetComponent<TweenPosition>().PlayForward();
 	}
 
 
