@@ -396,7 +396,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public const float DeltaTime = 1f / 60f;
-		public static double time;
+		static double time;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> unstarted = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -415,7 +415,7 @@ namespace UnityEngine
 		}
 
 		// The method of that name on the class or its bases, whatever its access.
-		public static MethodInfo Method(Type type, string name)
+		static MethodInfo Method(Type type, string name)
 		{
 			if (methods.TryGetValue((type, name), out var found)) return found;
 			for (var t = type; t != null && found == null; t = t.BaseType)
