@@ -301,8 +301,10 @@ namespace UnityEngine
 		public Vector3 size = new Vector3(1f, 1f, 1f);
 
 		internal bool Live => enabled && gameObject.activeInHierarchy;
-		internal bool Contains(Vector3 p) =>
-			Math.Abs(p.x - transform.position.x) <= size.x / 2 && Math.Abs(p.y - transform.position.y) <= size.y / 2;
+		internal bool Contains(Vector3 p) => Within(p, transform.position, size);
+		// Whether the point lies in the box of that size around the centre, on x and y.
+		internal static bool Within(Vector2 p, Vector3 centre, Vector2 size) =>
+			Math.Abs(p.x - centre.x) <= size.x / 2 && Math.Abs(p.y - centre.y) <= size.y / 2;
 		internal bool Overlaps(Collider o)
 		{
 			Vector3 a = transform.position, b = o.transform.position;
@@ -348,8 +350,7 @@ namespace UnityEngine
 	{
 		public static Collider2D OverlapPoint(Vector2 point) => Engine.objects.Where(o => o.activeInHierarchy)
 			.SelectMany(o => o.components.OfType<Collider2D>())
-			.FirstOrDefault(c => c.enabled && Math.Abs(point.x - c.transform.position.x) <= c.size.x / 2
-				&& Math.Abs(point.y - c.transform.position.y) <= c.size.y / 2);
+			.FirstOrDefault(c => c.enabled && Collider.Within(point, c.transform.position, c.size));
 	}
 
 	public class ParticleSystem : Component
