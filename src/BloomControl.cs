@@ -66,9 +66,9 @@ public class BloomControl : MonoBehaviour
 
                 bloom.bloomIntensity = count * ( max_intensity / fade_intarval );
 
-                // The downward turn compares count with min_intensity, so count must pass back
-                // below min_intensity + 0.01 before rising again.
-                if( count <= min_intensity + 0.01f )
+                // The downward turn compares the intensity with min_intensity, so the intensity
+                // bottoms out at min_intensity.
+                if( bloom.bloomIntensity <= min_intensity + 0.01f )
                 {
                     pingpong = false;
 

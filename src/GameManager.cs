@@ -767,8 +767,8 @@ public class GameManager : GameEngine
 			top_fade.PlayReverse();
 			bottom_fade.PlayReverse();
 			yield return new WaitForSeconds(fade_time);
-			top_fade.gameObject.SetActive(true);
-			bottom_fade.gameObject.SetActive(true);
+			top_fade.gameObject.SetActive(false);
+			bottom_fade.gameObject.SetActive(false);
 		}
 		btn.AllBtnLimiter(false);
 		ScreenActive(true);

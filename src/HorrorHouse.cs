@@ -126,10 +126,10 @@ public class HorrorHouse : MonoBehaviour {
         sc06_horror_exit[ 1 ].ResetToBeginning();
         sc06_horror_light.FlashStop();
 
-        // The starting room shows objects 0, 1 and 3; object 2 is left in whatever state the last
-        // move set.
+        // The starting room shows objects 0, 1 and 3 only.
         sc06_horror_obj[ 0 ].SetActive( true );
         sc06_horror_obj[ 1 ].SetActive( true );
+        sc06_horror_obj[ 2 ].SetActive( false );
         sc06_horror_obj[ 3 ].SetActive( true );
 
         sc06_horror_exit[ 0 ].gameObject.SetActive( false );

@@ -52,7 +52,7 @@ public class MiniGame_01: MonoBehaviour
 
         AudioController.Play( "smash" );
         // btn_on opens the first failure window at impact; stay_on opens the second one 0.3 s
-        // later.
+        // later, unless a clear or a failure has closed the first one by then.
         btn_on = true;
 
         StartCoroutine( ShowEffect( 0 ) );
@@ -60,7 +60,7 @@ public class MiniGame_01: MonoBehaviour
 
         yield return new WaitForSeconds( 0.3f );
 
-        stay_on = true;
+        stay_on = btn_on;
     }
 
     public void AddVelocity()
@@ -110,6 +110,7 @@ public class MiniGame_01: MonoBehaviour
             return;
         Reset();
         btn_on = false;
+        stay_on = false;
         if( On_Faild != null )
             On_Faild.Invoke();
     }
@@ -119,6 +120,7 @@ public class MiniGame_01: MonoBehaviour
         if( !stay_on )
             return;
         Reset();
+        btn_on = false;
         stay_on = false;
         if( On_Faild != null )
             On_Faild.Invoke();

@@ -50,13 +50,14 @@ public class ShakeScreen : MonoBehaviour {
 			yield return null;
 		}
 		// Switching to Once lets the current pass finish and disable the tween, so the coroutine
-		// ends only after the motion has stopped.
+		// ends only after the motion has stopped, with the object back where it was at Init.
 		tween.style = UITweener.Style.Once;
 
 		while (tween.enabled == true)
 		{
 			yield return null;
 		}
+		transform.localPosition = init_position;
 
 	}
 

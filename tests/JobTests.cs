@@ -169,8 +169,15 @@ public class JobTests : SceneTest
 		Assert.StartsWith("The bell rang!", Text(gm));
 		Assert.True(Active("BtnStart"));
 
-		Run("call MiniGame_01 GameStart", "wait 0.2", "call MiniGame_01 PowerBtn", "wait 3");
+		output = Run("call MiniGame_01 GameStart", "wait 0.2", "call MiniGame_01 PowerBtn", "wait 3");
 		Assert.Equal("The anchor fell back. Try again.", Text(gm));
+		Assert.Single(output.Split('\n'), l => l == "sound: upscreen");
+
+		// A stronger tester rings the bell within 0.3 s of the hit: no failure follows the clear.
+		Get<MiniGame_01>("MiniGame_01").max_velo = 200f;
+		output = Run("call GameManager UpscreenClose", "call MiniGame_01 GameStart", "wait 0.95", "call MiniGame_01 PowerBtn", "wait 5");
+		Assert.StartsWith("The bell rang!", Text(gm));
+		Assert.Single(output.Split('\n'), l => l == "sound: upscreen");
 	}
 
 	[Fact]
@@ -235,16 +242,19 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void BloomControl_PulsesUpToMaxIntensity()
+	public void BloomControl_PulsesBetweenMinAndMaxIntensity()
 	{
 		var gm = Scenes.Stage(3);
-		float peak = 0f;
-		for (int i = 0; i < 60 * 6; i++)
+		gm.bloom_control.min_intensity = 0.5f;
+		float peak = 0f, trough = 2f;
+		for (int i = 0; i < 60 * 9; i++)
 		{
 			Engine.Step();
 			peak = System.Math.Max(peak, gm.bloom_control.bloom.bloomIntensity);
+			if (peak >= 1.95f) trough = System.Math.Min(trough, gm.bloom_control.bloom.bloomIntensity);
 		}
 		Assert.InRange(peak, 1.95f, 2f);
+		Assert.InRange(trough, 0.49f, 0.51f);
 	}
 
 	[Fact]
@@ -282,7 +292,7 @@ public class JobTests : SceneTest
 		Assert.True(tween.enabled);
 		Run("wait 0.6");
 		Assert.False(tween.enabled);
-		Assert.Equal("(10.00, 0.00, 0.00)", Find("ShakeScreen").transform.localPosition.ToString());
+		Assert.Equal("(0.00, 0.00, 0.00)", Find("ShakeScreen").transform.localPosition.ToString());
 	}
 
 	[Fact]

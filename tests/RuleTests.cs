@@ -92,7 +92,9 @@ public class RuleTests : SceneTest
 		var house = gm.screen.sc06_horrorMove;
 		house.Move(0);
 		Assert.Equal(new[] { false, true, true, false }, house.sc06_horror_obj.Select(o => o.activeSelf));
-		foreach (var n in new[] { 1, 1, 1, 2, 2 }) house.Move(n);
+		house.Reset();
+		Assert.Equal(new[] { true, true, false, true }, house.sc06_horror_obj.Select(o => o.activeSelf));
+		foreach (var n in new[] { 0, 1, 1, 1, 2, 2 }) house.Move(n);
 		Assert.Equal("011122", house.move_num);
 		Assert.True(house.sc06_stamp.activeSelf);
 		Assert.True(house.sc06_horror_exit[0].gameObject.activeSelf);
