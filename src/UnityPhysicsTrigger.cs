@@ -67,7 +67,7 @@ public class UnityPhysicsTrigger : MonoBehaviour
         {
             // Only the tracked object's exit clears the name and fires Exit. Other targets leaving
             // do nothing.
-            if (obj.transform.name == target[i].transform.name && obj.transform.name == target[i].transform.name && object_name == obj.transform.name)
+            if (obj.transform.name == target[i].transform.name && object_name == obj.transform.name)
             {
                 object_name = string.Empty;
                 Exit_Event.Invoke();
