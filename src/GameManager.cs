@@ -178,7 +178,6 @@ public class GameManager : GameEngine
 	protected virtual void Gimmic(Transform obj3d = null, Transform obj2d = null)
 	{
 		string obj3d_name = string.Empty;
-		string obj2d_name = string.Empty;
 		if (obj3d != null)
 		{
 			obj3d_name = obj3d.name;
@@ -359,10 +358,6 @@ public class GameManager : GameEngine
 				default:
 					break;
 			}
-		}
-		if (obj2d != null)
-		{
-			obj2d_name = obj2d.name;
 		}
 	}
 

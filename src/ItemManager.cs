@@ -84,7 +84,6 @@ public class ItemManager : MonoBehaviour
 	public void ChangeItemState(int box_num, string state = "")
 	{
 		Debug.Log(box_state[box_num]);
-		var name = box_state[box_num];
 
 		for (int i = 0; i < item_select.Count; i++)
 		{

@@ -87,15 +87,6 @@ public class Manager09 : GameManager
     protected override void Gimmic( Transform obj3d = null, Transform obj2d = null )
     {
         base.Gimmic( obj3d, obj2d );
-
-        string obj_3d_name = string.Empty;
-        string obj_2d_name = string.Empty;
-
-        //3dオブジェクトが取得できているならば
-        if( obj3d != null ) obj_3d_name = obj3d.name;
-
-        //2dオブジェクトが取得できているならば
-        if( obj2d != null ) obj_2d_name = obj2d.name;
     }
 
 
@@ -105,8 +96,6 @@ public class Manager09 : GameManager
     public override void TapBtnAction()
     {
         base.TapBtnAction();
-
-        string name = ui.text.text_gimmic;
     }
 
     //============================================================================================================
@@ -178,8 +167,6 @@ public class Manager09 : GameManager
     /// </summary>
     public override void MiniGame02Faild()
     {
-        int score = mini_02.score;
-
         SetScore( mini_02.score );
 
         select_obj.SetActive( true );
@@ -187,8 +174,6 @@ public class Manager09 : GameManager
 
     protected override void MiniGame02Clear()
     {
-        int score = mini_02.score;
-
         SetScore( mini_02.score );
 
         select_obj.SetActive( true );

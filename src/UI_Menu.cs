@@ -7,7 +7,6 @@ public class UI_Menu : MonoBehaviour {
 
 	//초기화
 	public void Init() {
-		int stage = (GameEngine.stage_num / 10) %10;
 		int stage_01 = GameEngine.stage_num % 10;
 		// Last digit only, e.g. stage_num 17 gives "stage_num_07".
 		st_num_01.spriteName = "stage_num_0"+stage_01;
