@@ -478,9 +478,8 @@ public class GameManager : GameEngine
 				break;
 		}
 
-		// Read back after the move so the event and toolbar use the screen actually shown.
-		prev_num = screen.now_screen;
-		LocationEvent(prev_num);
+		// The event and toolbar use the screen actually shown after the move.
+		LocationEvent(screen.now_screen);
 		ui.tool.ChangeBtnMove(screen.now_screen);
 	}
 
