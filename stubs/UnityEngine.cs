@@ -525,7 +525,7 @@ namespace UnityEngine
 
 		public static void Run(float seconds)
 		{
-			for (int i = 0, n = (int)Math.Round(seconds * 60); i < n; i++) Step();
+			for (int i = 0, n = (int)Math.Round(seconds / DeltaTime); i < n; i++) Step();
 		}
 
 		// A pause or resume of the application.

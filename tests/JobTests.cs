@@ -204,7 +204,7 @@ public class JobTests : SceneTest
 		var gm = Scenes.MiniGame();
 		Run("wait 5", "call Manager09 EazyMode");
 		Assert.False(gm.select_obj.activeSelf);
-		for (int i = 0; i < 60 * 30 && !gm.select_obj.activeSelf; i++)
+		for (int i = 0; i < 30 / Engine.DeltaTime && !gm.select_obj.activeSelf; i++)
 			Run(gm.mini_02.target.activeSelf ? "call MiniGame_02 TapBtn" : "wait 0.0167");
 		Assert.True(gm.select_obj.activeSelf);
 		int score = gm.mini_02.score;
@@ -247,7 +247,7 @@ public class JobTests : SceneTest
 		var gm = Scenes.Stage(3);
 		gm.bloom_control.min_intensity = 0.5f;
 		float peak = 0f, trough = 2f;
-		for (int i = 0; i < 60 * 9; i++)
+		for (int i = 0; i < 9 / Engine.DeltaTime; i++)
 		{
 			Engine.Step();
 			peak = System.Math.Max(peak, gm.bloom_control.bloom.bloomIntensity);
